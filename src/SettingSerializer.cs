@@ -164,16 +164,16 @@ namespace Garvilor.Dnn.JQuery
                             {
                                 var strVal = (string)val;
 
-                                // With CanContainBools, the exact lowercase strings "true" and
-                                // "false" become booleans. "True" stays a string.
+                                // With CanContainBools, "true" and "false" in any case become
+                                // booleans.
                                 if ((attrib.StringValueOptions & StringValueOptions.CanContainBools) != 0)
                                 {
-                                    if (strVal.Equals("true"))
+                                    if (strVal.Equals(Boolean.TrueString, StringComparison.InvariantCultureIgnoreCase))
                                     {
                                         settings[settingName] = true;
                                         continue;
                                     }
-                                    else if (strVal.Equals("false"))
+                                    else if (strVal.Equals(Boolean.FalseString, StringComparison.InvariantCultureIgnoreCase))
                                     {
                                         settings[settingName] = false;
                                         continue;
@@ -243,9 +243,8 @@ namespace Garvilor.Dnn.JQuery
         }
 
         /// <summary>
-        /// Writes a script literal rather than strict JSON. Strings are single-quoted and not
-        /// escaped, so a quote inside a value breaks the output. Handler text is written raw as
-        /// code.
+        /// Writes a script literal rather than strict JSON. Strings are single-quoted and encoded
+        /// for a script string literal. Handler text is written raw as code.
         /// </summary>
         private static void Serialize(TextWriter writer, object value)
         {
@@ -289,7 +288,7 @@ namespace Garvilor.Dnn.JQuery
             {
                 var strVal = (String)value;
                 writer.Write('\'');
-                writer.Write(strVal);
+                writer.Write(System.Web.HttpUtility.JavaScriptStringEncode(strVal));
                 writer.Write('\'');
             }
             else if (value is DateTime)

@@ -102,9 +102,7 @@ namespace Garvilor.Dnn.JQuery.UI
 					return SanitizeValue(setLowValue.Value);
 
 				TryParseLowHighValue();
-				// The parsed low/high values are returned without clamping, unlike an assigned
-				// value; text "-5;200" with Min 0 and Max 100 gives -5 and 200.
-				return parsedLowValue;
+				return SanitizeValue(parsedLowValue);
 			}
 			set { setLowValue = value; }
 		}
@@ -126,7 +124,7 @@ namespace Garvilor.Dnn.JQuery.UI
 					return SanitizeValue(setHighValue.Value);
 
 				TryParseLowHighValue();
-				return parsedHighValue;
+				return SanitizeValue(parsedHighValue);
 			}
 			set { setHighValue = value; }
 		}
@@ -144,7 +142,7 @@ namespace Garvilor.Dnn.JQuery.UI
 			// 10, setting Max to 5 gives Min 5 and Max 5.
 			set
 			{
-				max = Math.Max(min, value);
+				max = value;
 				min = Math.Min(min, value);
 			}
 		}
@@ -158,7 +156,7 @@ namespace Garvilor.Dnn.JQuery.UI
 			// gives both 150.
 			set
 			{
-				min = Math.Min(max, value);
+				min = value;
 				max = Math.Max(max, value);
 			}
 		}
