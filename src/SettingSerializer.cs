@@ -107,13 +107,13 @@ namespace Garvilor.Dnn.JQuery
                             var valType = val.GetType();
 
                             // Enums are written by member name unless that member has a
-                            // SerializeAsAttribute. For a flags combination with no single name,
-                            // GetName returns null and GetField will throw.
+                            // SerializeAsAttribute. A flags combination with no single name is
+                            // written as its member names joined by ", ".
                             if (valType.IsEnum)
                             {
-                                string enumName = System.Enum.GetName(valType, val);
+                                string enumName = System.Enum.GetName(valType, val) ?? val.ToString();
                                 FieldInfo enumField = valType.GetField(enumName);
-                                var serializeAttrib = enumField.GetCustomAttributes(typeof(SerializeAsAttribute), false).Cast<SerializeAsAttribute>().SingleOrDefault();
+                                var serializeAttrib = (null == enumField) ? null : enumField.GetCustomAttributes(typeof(SerializeAsAttribute), false).Cast<SerializeAsAttribute>().SingleOrDefault();
                                 settings[settingName] = (serializeAttrib == null) ? enumName : serializeAttrib.Value;
                             }
                             else if (null != valType.GetInterface(typeof(ISettingSerializable).FullName))
@@ -278,7 +278,7 @@ namespace Garvilor.Dnn.JQuery
             {
                 writer.Write((((Boolean)value) == true) ? "true" : "false");
             }
-            else if (value is Byte || value is Int16 || value is Int32 || value is Int64 || value is Double || value is Single)
+            else if (value is Byte || value is SByte || value is Int16 || value is UInt16 || value is Int32 || value is UInt32 || value is Int64 || value is UInt64 || value is Double || value is Single || value is Decimal)
             {
                 // Writing through an invariant-culture writer keeps a decimal point, so 1.5 is
                 // written as 1.5 rather than 1,5.

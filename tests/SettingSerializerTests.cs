@@ -19,6 +19,7 @@ namespace Garvilor.Dnn.JQuery.Tests
             [Setting("range")] public SliderRange Range = SliderRange.Range;
             [Setting("showOn")] public DatePickerShowOn ShowOn = DatePickerShowOn.Both;
             [Setting("position")] public DialogPosition Position = DialogPosition.Custom;
+            [Setting("targets")] public AttributeTargets Targets = AttributeTargets.Field | AttributeTargets.Property;
             [Setting("open")] public ClientEventHandler Open = new ClientEventHandler("e", "");
             [SettingGroup] public Group Handlers = new Group();
             [Setting(""), DefaultValue("none")] public string Title { get; set; }
@@ -57,7 +58,8 @@ namespace Garvilor.Dnn.JQuery.Tests
         {
             var settings = SettingSerializer.FetchSettings(new Members());
 
-            Assert.Equal("{range:true,showOn:'both',position:'Custom',close:function(e){go();},step:0.5,Title:null}", SettingSerializer.Serialize(settings));
+            // A flags combination is written as the enum's own text, whose order differs between runtimes.
+            Assert.Equal("{range:true,showOn:'both',position:'Custom',targets:'" + (AttributeTargets.Field | AttributeTargets.Property) + "',close:function(e){go();},step:0.5,Title:null}", SettingSerializer.Serialize(settings));
         }
 
         [Fact]
@@ -87,7 +89,7 @@ namespace Garvilor.Dnn.JQuery.Tests
         public void SerializeRejectsWhatItCannotWrite()
         {
             Assert.Equal("", SettingSerializer.Serialize(new Dictionary<string, object>()));
-            Assert.Throws<ArgumentException>(() => SettingSerializer.SerializeValue(1.5m));
+            Assert.Throws<ArgumentException>(() => SettingSerializer.SerializeValue(new object()));
             Assert.Throws<ArgumentException>(() => SettingSerializer.SerializeValue(new Hashtable { { 1, 2 } }));
         }
 

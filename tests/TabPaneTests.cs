@@ -26,7 +26,8 @@ namespace Garvilor.Dnn.JQuery.Tests
         public void ParentedTabPaneReportsItsParentsVisibility()
         {
             var parent = new Panel();
-            var pane = new TabPane();
+            var pane = new TabPane { Visible = false };
+            Assert.False(pane.Visible);
             parent.Controls.Add(pane);
             Assert.True(pane.Visible);
 

@@ -10,6 +10,7 @@ namespace Garvilor.Dnn.JQuery.UI {
 	public class TabPane : View {
 		private string _text;
 		private bool _disabled;
+		private bool _visible = true;
 
 		public string Title { get { return _text; } set { _text = value; } }
 		public bool Disabled { get { return _disabled; } set { _disabled = value; } }
@@ -19,14 +20,14 @@ namespace Garvilor.Dnn.JQuery.UI {
 				// Once parented, the pane ignores its own flag and mirrors the containing
 				// control's visibility.
 				if (Parent == null) {
-					return base.Visible;
+					return _visible;
 				} else {
 					return Parent.Visible;
 				}
 			}
-			// The stored flag is only reported while unparented.
+			// The stored flag is only reported while unparented; View's own setter always throws.
 			set {
-				base.Visible = value;
+				_visible = value;
 			}
 		}
 	}
