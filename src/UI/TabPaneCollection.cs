@@ -50,9 +50,9 @@ namespace Garvilor.Dnn.JQuery.UI
         public new TabPane this[int index]
         {
             // Cannot fail, because every add path only admits TabPane.
-            get { return (TabPane)(Control)base[index]; }
+            get { return (TabPane)base[index]; }
         }
-        #region IEnumerable<TabPanel> Members
+        #region IEnumerable<TabPane> Members
 
         /// <summary>
         /// Yields panes in index order through the typed indexer.
