@@ -27,7 +27,7 @@ namespace Garvilor.Dnn.JQuery
             if (null == page) throw new ArgumentNullException("page");
             // The include is keyed by type and version, so repeated calls on one page emit the
             // script tag once.
-            page.ClientScript.RegisterClientScriptInclude(typeof(JQuery), "jquery-" + JQueryVersion, VirtualPathUtility.ToAbsolute("~/DesktopModules/Garvilor.JQuery/js/jquery-1.4.2.min.js"));
+            page.ClientScript.RegisterClientScriptInclude(typeof(JQuery), "jquery-" + JQueryVersion, VirtualPathUtility.ToAbsolute("~/DesktopModules/Garvilor.JQuery/js/jquery-" + JQueryVersion + ".min.js"));
             // Registered after the include so that, rendered in registration order, noConflict
             // runs once the library has loaded and hands $ back to any other library on the page.
             page.ClientScript.RegisterClientScriptBlock(typeof(JQuery), "jQuery.noConflict", "jQuery.noConflict();", true);

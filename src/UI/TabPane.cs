@@ -8,11 +8,11 @@ namespace Garvilor.Dnn.JQuery.UI {
 	/// </summary>
 	[ToolboxData("<{0}:TabPane runat=\"server\"></{0}:TabPane>")]
 	public class TabPane : View {
-		private string _text;
+		private string _title;
 		private bool _disabled;
 		private bool _visible = true;
 
-		public string Title { get { return _text; } set { _text = value; } }
+		public string Title { get { return _title; } set { _title = value; } }
 		public bool Disabled { get { return _disabled; } set { _disabled = value; } }
 
 		public override bool Visible {
