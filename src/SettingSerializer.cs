@@ -95,7 +95,7 @@ namespace Garvilor.Dnn.JQuery
                             // compared by FunctionBody instead.
                             if (val is ClientEventHandler)
                             {
-                                var handler = ((ClientEventHandler)val);
+                                var handler = (ClientEventHandler)val;
                                 if ((defaultValue == null && string.IsNullOrEmpty(handler.FunctionBody)) ||
                                                           (defaultValue != null && defaultValue.Equals(handler.FunctionBody)))
                                 {
@@ -127,8 +127,7 @@ namespace Garvilor.Dnn.JQuery
                             {
                                 var dict = (IDictionary)val;
 
-                                var emptyValueMode = attrib.EmptyValueSerializationMode;
-                                if (emptyValueMode == EmptyValueSerializationMode.Omit && dict.Count <= 0)
+                                if (attrib.EmptyValueSerializationMode == EmptyValueSerializationMode.Omit && dict.Count <= 0)
                                 {
                                     continue;
                                 }
@@ -152,8 +151,7 @@ namespace Garvilor.Dnn.JQuery
                             {
                                 var list = (IList)val;
 
-                                var emptyValueMode = attrib.EmptyValueSerializationMode;
-                                if (emptyValueMode == EmptyValueSerializationMode.Omit && list.Count <= 0)
+                                if (attrib.EmptyValueSerializationMode == EmptyValueSerializationMode.Omit && list.Count <= 0)
                                 {
                                     continue;
                                 }
@@ -276,7 +274,7 @@ namespace Garvilor.Dnn.JQuery
             }
             else if (value is Boolean)
             {
-                writer.Write((((Boolean)value) == true) ? "true" : "false");
+                writer.Write((Boolean)value ? "true" : "false");
             }
             else if (value is Byte || value is SByte || value is Int16 || value is UInt16 || value is Int32 || value is UInt32 || value is Int64 || value is UInt64 || value is Double || value is Single || value is Decimal)
             {
@@ -286,9 +284,8 @@ namespace Garvilor.Dnn.JQuery
             }
             else if (value is String)
             {
-                var strVal = (String)value;
                 writer.Write('\'');
-                writer.Write(System.Web.HttpUtility.JavaScriptStringEncode(strVal));
+                writer.Write(System.Web.HttpUtility.JavaScriptStringEncode((String)value));
                 writer.Write('\'');
             }
             else if (value is DateTime)
@@ -326,22 +323,22 @@ namespace Garvilor.Dnn.JQuery
         {
             bool firstIter = true;
 
-            foreach (DictionaryEntry val in settings)
+            foreach (DictionaryEntry entry in settings)
             {
                 if (!firstIter)
                     writer.Write(',');
 
                 firstIter = false;
 
-                var keyStr = val.Key as string;
+                var keyStr = entry.Key as string;
                 if (null == keyStr)
                     throw new ArgumentException("Dictionary keys must be strings for json serialization.", "settings");
 
                 // Keys are written unquoted, so each key must be a valid identifier.
-                writer.Write(val.Key);
+                writer.Write(entry.Key);
                 writer.Write(':');
 
-                Serialize(writer, val.Value);
+                Serialize(writer, entry.Value);
             }
         }
 
